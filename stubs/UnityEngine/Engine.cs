@@ -92,7 +92,10 @@ namespace UnityEngine
             gameObject.components.ForEach(c => c.destroyed = true);
         }
 
-        static List<T> InPlay<T>()
+        /// <summary>
+        /// The components of the active objects in play.
+        /// </summary>
+        internal static List<T> InPlay<T>()
         {
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
         }
