@@ -109,7 +109,7 @@ public static class Match
         player.shooter = Child("Shooter", player.transform).AddComponent<Shooter>();
         player.shooter.transform.localPosition = new Vector3(0, 0.6f);
         player.shooter.transform.localRotation = Quaternion.identity;
-        player.shooter.preBullet = BulletPrefab(colorID, color);
+        player.shooter.preBullet = BulletPrefab(colorID);
         return player;
     }
 
@@ -120,7 +120,7 @@ public static class Match
         return child;
     }
 
-    static Rigidbody2D BulletPrefab(Player.ColorID colorID, Color color)
+    static Rigidbody2D BulletPrefab(Player.ColorID colorID)
     {
         GameObject prefab = Box("Bullet", "Untagged", new Vector3(), 0, 0.2f, 0.2f);
         prefab.AddComponent<TrailRenderer>();

@@ -40,7 +40,7 @@ namespace UnityEngine
                     coroutine.Resume();
                 }
             }
-            foreach (GameObject gameObject in doomed.ToList())
+            foreach (GameObject gameObject in doomed)
             {
                 Remove(gameObject);
             }
