@@ -9,7 +9,7 @@ public class Angle
     public float DirectToRotation(float x, float y)
     {
         //兩點之間角度 參數(方向向量01,+方向向量02)
-        float angle = Vector2.Angle(new Vector2(-x, -y), new Vector2(0, -y));
+        float angle = Vector2.Angle(new Vector2(-x, -y), new Vector2(0, y < 0 ? 1 : -1));
 
         if (x > 0)
         {

@@ -25,7 +25,7 @@ public class Joystick : ScrollRect
     public override void OnDrag(PointerEventData eventData)//當Joystick被拖曳時呼叫
     {
         Vector2 localPos = eventData.position;
-        Vector3 dir = new Vector3(localPos.x, localPos.y, 0) - rectTransform.localPosition;
+        Vector3 dir = new Vector3(localPos.x, localPos.y, 0) - rectTransform.position;
 
         float radius = rectTransform.sizeDelta.x / 2;
         float dirLength = dir.magnitude;
@@ -38,7 +38,7 @@ public class Joystick : ScrollRect
         }
         else
         {
-            Vector3 clampPos = rectTransform.localPosition + dir.normalized * radius;
+            Vector3 clampPos = rectTransform.position + dir.normalized * radius;
             content.position = clampPos;
         }
     }

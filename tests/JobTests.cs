@@ -103,6 +103,14 @@ public class JobTests
         AssertNear(150, 120, joystick.content.position);
         joystick.OnDrag(new PointerEventData { position = new Vector2(400, 500) });
         AssertNear(160, 180, joystick.content.position);
+
+        // On a canvas whose origin is off the screen's corner the centre is the rect's screen position.
+        joystick.transform.SetParent(new GameObject("Canvas").transform);
+        joystick.transform.parent.position = new Vector3(50, 50);
+        joystick.OnDrag(new PointerEventData { position = new Vector2(200, 170) });
+        AssertNear(200, 170, joystick.content.position);
+        joystick.OnDrag(new PointerEventData { position = new Vector2(450, 550) });
+        AssertNear(210, 230, joystick.content.position);
     }
 
     [Fact]
@@ -193,6 +201,8 @@ public class JobTests
         Assert.Equal(-45, angle.DirectToRotation(1, 1), 3);
         AssertNear(0.7071f, 0.7071f, angle.RotationToVector(-45));
         Assert.Equal(180, angle.DirectToRotation(0, -1), 3);
+        Assert.Equal(-90, angle.DirectToRotation(1, 0), 3);
+        Assert.Equal(90, angle.DirectToRotation(-1, 0), 3);
         AssertNear(0, 1, angle.RotationToDirect((float)Math.PI / 2));
     }
 }
