@@ -25,9 +25,7 @@ public class RandomRotation : MonoBehaviour
     {
         //浮動數轉為整數
         int offsetAngle = (int)(BiasAngle * 100);
-        int offsetAngle2 = -offsetAngle;
-        int offsetAngle3 = UnityEngine.Random.Range(offsetAngle, offsetAngle2);
-        float angle = (float)offsetAngle3 / 100;
+        float angle = (float)UnityEngine.Random.Range(offsetAngle, -offsetAngle) / 100;
 
         this.Transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 
