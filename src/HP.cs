@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public class HP : MonoBehaviour
 {
     /// <summary>
-    /// hpUnit - hpUnit is 0 and hpUnit + hpUnit is 20, the two win thresholds.
+    /// Starting health; 0 and 2 * hpUnit are the two win thresholds.
     /// </summary>
     static readonly int hpUnit = 10;
 
@@ -23,7 +23,7 @@ public class HP : MonoBehaviour
     public static float hpwidth;
     private Vector3 saveScale = new Vector3();
 
-    static float currentHP = 10;
+    static float currentHP = hpUnit;
     float scale = 0;
 
     static bool isDownWin = false;
@@ -46,7 +46,7 @@ public class HP : MonoBehaviour
     private void Awake()
     {
         hpwidth = downHp.localScale.x;//初始血量為10
-        currentHP = 10;
+        currentHP = hpUnit;
         isDownWin = false;
         isTopWin = false;
         isGameStart = false;
@@ -77,14 +77,14 @@ public class HP : MonoBehaviour
         {
             if (isDownWin)
             {
-                mDownWin.gameObject.SetActive(true);
+                mDownWin.SetActive(true);
                 isDownWin = false;
                 isTopWin = false;
                 StartCoroutine(GameRestart());
             }
             else if (isTopWin)
             {
-                mTopWin.gameObject.SetActive(true);
+                mTopWin.SetActive(true);
                 isDownWin = false;
                 isTopWin = false;
                 StartCoroutine(GameRestart());
@@ -100,10 +100,10 @@ public class HP : MonoBehaviour
     /// </summary>
     public static void DownHit(int hp)
     {
-        if (currentHP > hpUnit - hpUnit)
+        if (currentHP > 0)
         {
             currentHP -= hp;
-            if (currentHP <= hpUnit - hpUnit)
+            if (currentHP <= 0)
             {
                 Debug.Log("Top win");
                 isTopWin = true;
@@ -119,10 +119,10 @@ public class HP : MonoBehaviour
     /// </summary>
     public static void TopHit(int hp)
     {
-        if (currentHP < hpUnit + hpUnit)
+        if (currentHP < 2 * hpUnit)
         {
             currentHP += hp;
-            if (currentHP >= hpUnit + hpUnit)
+            if (currentHP >= 2 * hpUnit)
             {
                 Debug.Log("Down win");
                 isDownWin = true;
