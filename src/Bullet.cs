@@ -76,7 +76,7 @@ public class Bullet : MonoBehaviour
     private void BulletChangeColor(Collision2D tar)//子彈顏色改變
     {
         // The "Fire" object must carry a FireObject, or the colour read below fails.
-        FireObject tfo = tar.gameObject.GetComponent<FireObject>();
+        FireObject fireObject = tar.gameObject.GetComponent<FireObject>();
         // Trail colours follow the colour the bullet had before this bounce; colorID changes only
         // afterwards.
         switch (colorID)
@@ -95,6 +95,6 @@ public class Bullet : MonoBehaviour
                 break;
         }
 
-        colorID = tfo.color;
+        colorID = fireObject.color;
     }
 }

@@ -24,8 +24,8 @@ public class Joystick : ScrollRect
 
     public override void OnDrag(PointerEventData eventData)//當Joystick被拖曳時呼叫
     {
-        Vector2 localPos = eventData.position;
-        Vector3 dir = new Vector3(localPos.x, localPos.y, 0) - rectTransform.position;
+        Vector2 pointerPos = eventData.position;
+        Vector3 dir = new Vector3(pointerPos.x, pointerPos.y, 0) - rectTransform.position;
 
         float radius = rectTransform.sizeDelta.x / 2;
         float dirLength = dir.magnitude;
@@ -34,7 +34,7 @@ public class Joystick : ScrollRect
         // pointer's direction.
         if (dirLength < radius)
         {
-            content.position = localPos;
+            content.position = pointerPos;
         }
         else
         {
